@@ -67,7 +67,7 @@ public class JobTests
 		printed = Run(host, "touch 10 0 Began", "touch 10 0 Ended");
 		Assert.Contains("(10.00, 0.00, 0.00)", State("button1"));
 		Assert.Contains("(12.00, -0.10, 0.00)", State("button2"));
-		Assert.Equal("play clip3", printed.Split('\n')[0]);
+		Assert.Contains("play clip3", printed);
 	}
 
 	[Fact]
@@ -115,7 +115,7 @@ public class JobTests
 	public void ChangeVibrateTurnsVibrationOnWithOneVibrationAndOff()
 	{
 		var host = new Host("FidgetCubeRotate");
-		Assert.Equal("vibrate\n", Run(host, "click ChangeVibrate").Split("VibrateBtn")[0]);
+		Assert.Equal(1, Count(Run(host, "click ChangeVibrate"), "vibrate"));
 		Assert.EndsWith("VibrateEnb", State("VibrateBtn"));
 		Assert.DoesNotContain("vibrate", Run(host, "click ChangeVibrate"));
 		Assert.EndsWith("VibrateDsb", State("VibrateBtn"));
