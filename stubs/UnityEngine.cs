@@ -139,9 +139,12 @@ namespace UnityEngine
 				var toCentre = (o.transform.position - ray.origin).ToNumerics();
 				float along = N.Vector3.Dot(toCentre, direction);
 				float inside = collider.radius * collider.radius - toCentre.LengthSquared() + along * along;
-				if (inside >= 0 && along + MathF.Sqrt(inside) >= 0 && along - MathF.Sqrt(inside) < nearest)
+				if (inside < 0)
+					continue;
+				float half = MathF.Sqrt(inside);
+				if (along + half >= 0 && along - half < nearest)
 				{
-					nearest = along - MathF.Sqrt(inside);
+					nearest = along - half;
 					hit.collider = collider;
 				}
 			}
