@@ -256,7 +256,7 @@ public class FidgetCubeRotate : MonoBehaviour
 				case "button4":
 				case "button5":
 
-					if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
+					if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && hit.collider != null && dict.ContainsKey (hit.collider.name)) {
 
 						if(dict[hit.collider.name]==0){
 
@@ -325,7 +325,7 @@ public class FidgetCubeRotate : MonoBehaviour
 					break;
 
 				case "switchclick":
-					if (touch.phase == TouchPhase.Began && hit.collider.name == "switchclick") {
+					if (touch.phase == TouchPhase.Began && hit.collider != null && hit.collider.name == "switchclick") {
 
 						switchclick.transform.Rotate(extraangle * Vector3.right,Space.Self);
 						extraangle = -1.0f * extraangle;

@@ -70,7 +70,7 @@ public class IIFidgetCubeRotate : MonoBehaviour
 									}
 									else if (alreadyclick1 == 1) 
 									{
-										button1.transform.Translate (-button1.transform.forward*0.15f);
+										button1.transform.Translate (-buttondir*0.15f);
 										alreadyclick1 = 0;
 										
 									}

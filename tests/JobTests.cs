@@ -68,6 +68,8 @@ public class JobTests
 		Assert.Contains("(10.00, 0.00, 0.00)", State("button1"));
 		Assert.Contains("(12.00, -0.10, 0.00)", State("button2"));
 		Assert.Contains("play clip3", printed);
+		Assert.DoesNotContain("exception", Run(host, "touch 10 0 Began", "touch 50 50 Ended", "touch 12 0 Began", "touch 4 0 Ended"));
+		Assert.Contains("(10.00, 0.00, 0.00)", State("button1"));
 	}
 
 	[Fact]
@@ -96,6 +98,7 @@ public class JobTests
 		var printed = Run(host, "touch 32 0 Began", "touch 32 0 Ended");
 		Assert.Contains("(340.00, 0.00, 0.00)", State("switchclick"));
 		Assert.Contains("play clip6", printed);
+		Assert.DoesNotContain("exception", Run(host, "touch 50 50 Began", "touch 50 50 Ended"));
 		printed = Run(host, "touch 32 0 Began", "touch 32 0 Ended");
 		Assert.Contains("(0.00, 0.00, 0.00) active", State("switchclick"));
 		Assert.Contains("play clip5", printed);
@@ -184,7 +187,7 @@ public class JobTests
 		Assert.Contains("(9.50, 0.00, 0.00)", State("button1"));
 		Run(host, "touch 10 0 Ended", "touch 9.4 0 Ended");
 		Assert.Contains("(10.00, 0.00, 0.00)", State("button2"));
-		Assert.Contains("(9.50, 0.00, -0.15)", State("button1"));
+		Assert.Contains("(8.00, 0.00, 0.00)", State("button1"));
 	}
 
 	[Fact]
@@ -250,7 +253,6 @@ public class JobTests
 		var host = new Host("FidgetCubeRotate");
 		string[] unread = { "jump", "click Fly", "touch 1 2 Began 3", "touch 1 x Began", "touch 1 2 Flying" };
 		Assert.Equal(unread.Length, Count(Run(host, unread), "can't read"));
-		Assert.StartsWith("exception in the script: NullReferenceException", Run(host, "touch 10 0 Began", "touch 50 50 Ended"));
 		Assert.EndsWith("SoundDsb\n", Run(host, "click ChangeSound"));
 	}
 }
