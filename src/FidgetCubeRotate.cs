@@ -154,9 +154,9 @@ public class FidgetCubeRotate : MonoBehaviour
 		yield return new WaitForSecondsRealtime (4);
 	}
 
-	void PlaySound(int a)
+	void PlaySound(int index)
 	{
-		audio.clip = audioClip [a];
+		audio.clip = audioClip [index];
 		if (IsSound == 1)
 			audio.Play ();
 	}
