@@ -235,7 +235,6 @@ public class FidgetCubeRotate : MonoBehaviour
 					if (touch.phase == TouchPhase.Moved) {
 						
 
-						Vector3 v1 = new Vector3 (fidgetx-spinx, fidgety-spiny, fidgetz-spinz);
 						float angle = Mathf.Sqrt(touch.deltaPosition.x*touch.deltaPosition.x+touch.deltaPosition.y*touch.deltaPosition.y) * 2.9f * rotationspeed;
 						spin.transform.Rotate(angle * Vector3.forward, Space.Self);
 						if (audio.isPlaying == false)

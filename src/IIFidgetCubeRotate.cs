@@ -53,8 +53,6 @@ public class IIFidgetCubeRotate : MonoBehaviour
 								if (touch.phase == TouchPhase.Moved) {
 
 
-									Vector3 v1 = new Vector3 (fidgetx-spinx, fidgety-spiny, fidgetz-spinz);
-									float angle = Mathf.Sqrt(touch.deltaPosition.x*touch.deltaPosition.x+touch.deltaPosition.y*touch.deltaPosition.y) * 2.9f * rotationspeed;
 									Debug.Log(spin.transform.forward + "forward");
 									sameobject = "spincircle";
 									spin.transform.Rotate (touch.deltaPosition.y * rotationspeed, -touch.deltaPosition.x * rotationspeed, 0, Space.World);
