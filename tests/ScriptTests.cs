@@ -1,4 +1,4 @@
-// Each job of the three scripts, run through the example's host as the README's start runs it, then the rules the jobs rest on.
+// What each of the three scripts does, run through the example's host as the README's start runs it, then the rules that it rests on.
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -7,11 +7,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class ScriptTests
 {
 	readonly StringWriter output = new StringWriter();
 
-	public JobTests() => Console.SetOut(output);
+	public ScriptTests() => Console.SetOut(output);
 
 	// Feeds the lines to the host and returns what they printed.
 	string Run(Host host, params string[] lines)
